@@ -1,0 +1,83 @@
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Xamarin.Forms;
+
+namespace GalsaNor.ViewModel
+{
+    public class CategorieListViewModel : INotifyPropertyChanged
+    {
+        //==========================================================================
+        public ObservableCollection<GetListProductByCategorieModel> ListItems { get; set; }
+       = new ObservableCollection<GetListProductByCategorieModel>();
+        private int PageIndex { get; set; } = 0;
+        private bool IsEnd { get; set; } = false;
+        public ICommand LoadMoreDataCommand
+        {
+            get { return new Command(GetNextPageOfData); }
+        }
+        public CategorieListViewModel(string NameEnSlug)
+        {
+            this.NameEnSlug = NameEnSlug;
+            IsEnd = false;
+
+        }
+        //==========================================================================
+        private string NameEnSlug { get; set; }
+        //==========================================================================
+        private bool isRefreshing;
+        public bool IsRefreshing
+        {
+            get
+            {
+                return isRefreshing;
+            }
+            set
+            {
+                isRefreshing = value;
+
+                OnPropertyChanged("IsRefreshing");
+            }
+        }
+        //==========================================================================
+        private void GetNextPageOfData()
+        {
+            IsRefreshing = true;
+
+            Initialize();
+
+            IsRefreshing = false;
+        }
+        //==========================================================================
+        public void Initialize()
+        {
+            if (IsEnd) return;
+            Task<ProductByIdCategoriePageLoad> TaskGetListProductByCategorie
+                = Task.Run(() => Services.BLL.GetListProductForCategorie(NameEnSlug, PageIndex + 1));
+            ProductByIdCategoriePageLoad PL = TaskGetListProductByCategorie.Result;
+            if (PL != null && PL.ProductByCategorie.Count > 0)
+            {
+                int countnow=0; 
+                PageIndex++;
+                countnow = ListItems.Count + PL.ProductByCategorie.Count;
+                foreach (var item in PL.ProductByCategorie)
+                {
+                    ListItems.Add(item);
+                }
+                DependencyService.Get<Plugin.Toast>(DependencyFetchTarget.GlobalInstance).Show(countnow+" از "+ PL.TotalRows);
+            }
+            else
+            {
+                IsEnd = true;
+            }
+        }
+        //==========================================================================
+        public event PropertyChangedEventHandler PropertyChanged;
+        private void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}

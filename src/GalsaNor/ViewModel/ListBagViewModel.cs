@@ -1,0 +1,8 @@
+namespace GalsaNor.ViewModel.System
+{
+   public class ListBagViewModel
+    {
+        public decimal IdProduct { get; set; }
+        public int Tedad { get; set; }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using GalsaNor.Services;
+using GalsaNor.ViewModel;
+using Xamarin.Essentials;
+using GalsaNor.ViewModel.System;
+
+using Xamarin.Forms;
+
+namespace GalsaNor.ViewModel.System
+{
+    public class Search_Handler : SearchHandler
+    {
+
+        protected override async void OnQueryChanged(string oldValue, string newValue)
+        {
+            base.OnQueryChanged(oldValue, newValue);
+
+            if (string.IsNullOrWhiteSpace(newValue))
+                ItemsSource = null;
+            else
+            {
+                var ListMasterMenu = await BLL.GetListProductByIdCategorie(newValue.ToLower());
+                ItemsSource = ListMasterMenu;
+            }
+        }
+
+        protected override async void OnItemSelected(object item)
+        {
+            base.OnItemSelected(item);
+
+            var i = item as HomePageViewModel;
+        }
+
+    }
+}

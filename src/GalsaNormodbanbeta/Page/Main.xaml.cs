@@ -1,0 +1,16 @@
+using Newtonsoft.Json;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using static System.Net.Mime.MediaTypeNames;
+
+namespace GalsaNor.Page
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Main : ContentPage, INotifyPropertyChanged
+    {
+    }
+}
