@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace GalsaNor.Page
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Main : ContentPage
     {
         private DataTemplate CreateImageItemTemplate()

@@ -1,10 +1,8 @@
-using FFImageLoading;
 using FFImageLoading.Forms;
 using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using GalsaNor.Model;
 using GalsaNor.Page;
 using GalsaNor.Plugin;
 using GalsaNor.Services;
@@ -15,16 +13,9 @@ using Xamarin.Forms.Xaml;
 
 namespace GalsaNor.Page
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Main : ContentPage, INotifyPropertyChanged
     {
         public HamePageMultiViewModel Mdl { get; set; }
-        public Main()
-        {
-            InitializeComponent();
-
-        }
-
         protected override void OnAppearing()
         {
             Mdl = new HamePageMultiViewModel();

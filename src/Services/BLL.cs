@@ -1,4 +1,3 @@
-using PanCardView.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -15,7 +14,7 @@ namespace GalsaNor.Services
 {
     public class BLL
     {
-        private static readonly string Url = "https://www.shop.example/Api/";
+        private static readonly string Url = Environment.GetEnvironmentVariable("SHOP_API_URL") ?? "https://www.shop.example/Api/";
         public static async Task<List<HomePageViewModel>> GetListProductHomePageSelect(int IdType = 0)
         {
             Guid IdCustomer = Guid.Parse(App.model.IdUser);

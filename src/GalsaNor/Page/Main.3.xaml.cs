@@ -8,6 +8,8 @@ namespace GalsaNor.Page
     {
         private sealed partial class ck
         {
+            internal Main root;
+
             internal object LoadDataTemplate()
             {
                 var container = new ContentView();

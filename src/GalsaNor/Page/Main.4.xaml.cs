@@ -1,22 +1,19 @@
 using FFImageLoading.Forms;
 using Newtonsoft.Json;
-using PanCardView.EventArgs;
 using System;
 using System.ComponentModel;
 using System.Net.Http;
-using GalsaNor.API;
-using GalsaNor.Model;
-using GalsaNor.Properties;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace GalsaNor.Page
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Main : ContentPage, INotifyPropertyChanged
     {
         private sealed partial class cl
         {
+            internal Main root;
+
             internal object LoadDataTemplate()
             {
                 var card = new ContentView();

@@ -1,7 +1,5 @@
 using PanCardView.Controls;
 
-using PanCardView.Models;
-
 using System;
 
 
@@ -27,6 +25,8 @@ namespace GalsaNor.Page
     {
 
         private static readonly Color AccentColor = Color.FromHex("#690a3d");
+        private PanCardView.CarouselView carouselView;
+        private PanCardView.CoverFlowView Itm1, Itm2, Itm3, Itm4, Itm5;
 
         public Main()
 
@@ -87,7 +87,7 @@ namespace GalsaNor.Page
 
             carouselView = new PanCardView.CarouselView();
             carouselView.SetBinding(PanCardView.CardsView.ItemsSourceProperty, "SlideShow");
-            carouselView.ItemTemplate = new DataTemplate(new SlideShowTemplate { root = this }.LoadDataTemplate);
+            carouselView.ItemTemplate = CreateImageItemTemplate();
             carouselView.Children.Add(new LeftArrowControl { ToFadeDuration = 2000 });
             carouselView.Children.Add(new RightArrowControl { ToFadeDuration = 2000 });
             carouselView.Children.Add(new IndicatorsControl
@@ -97,11 +97,11 @@ namespace GalsaNor.Page
                 UnselectedIndicatorStyle = (Style)Resources["InactiveIndicator"]
             });
 
-            Itm1 = CreateCoverFlow("Step1", positionShift, new DataTemplate(new FeaturedTemplate { root = this }.LoadDataTemplate));
-            Itm2 = CreateCoverFlow("Step2", positionShift, new DataTemplate(new LatestTemplate { root = this }.LoadDataTemplate));
-            Itm3 = CreateCoverFlow("Step3", positionShift, new DataTemplate(new MostViewedTemplate { root = this }.LoadDataTemplate));
-            Itm4 = CreateCoverFlow("Step4", positionShift, new DataTemplate(new TopRatedTemplate { root = this }.LoadDataTemplate));
-            Itm5 = CreateCoverFlow("Step5", positionShift, new DataTemplate(new PopularTemplate { root = this }.LoadDataTemplate));
+            Itm1 = CreateCoverFlow("Step1", positionShift, new DataTemplate(new cj { root = this }.LoadDataTemplate));
+            Itm2 = CreateCoverFlow("Step2", positionShift, new DataTemplate(new ck { root = this }.LoadDataTemplate));
+            Itm3 = CreateCoverFlow("Step3", positionShift, new DataTemplate(new cl { root = this }.LoadDataTemplate));
+            Itm4 = CreateCoverFlow("Step4", positionShift, new DataTemplate(LoadDataTemplate));
+            Itm5 = CreateCoverFlow("Step5", positionShift, new DataTemplate(new cn { root = this }.LoadDataTemplate));
 
             var itemsLayout = new StackLayout
             {
@@ -190,28 +190,22 @@ namespace GalsaNor.Page
             return section;
         }
 
-        private void SearchBar_Focused(object sender, FocusEventArgs e)
-
-        {
-
-            Navigation.PushAsync(new AllGames());
-
-        }
+        private static GalsaNor.ViewModel.ProductCategorieViewModel AllGames() => new GalsaNor.ViewModel.ProductCategorieViewModel { Id = 0, NameEn = "All Category", NameEnSlug = "all-category", NameFa = "همه دسته ها" };
         private void LowToTop(object sender, EventArgs e)
         {
-            Navigation.PushAsync(new AllGames());
+            Navigation.PushAsync(new CategorieList.List(AllGames()));
         }
         private void TopToLow(object sender, EventArgs e)
         {
-            Navigation.PushAsync(new AllGames());
+            Navigation.PushAsync(new CategorieList.List(AllGames()));
         }
         private void NewToOld(object sender, EventArgs e)
         {
-            Navigation.PushAsync(new AllGames());
+            Navigation.PushAsync(new CategorieList.List(AllGames()));
         }
         private void OldToNew(object sender, EventArgs e)
         {
-            Navigation.PushAsync(new AllGames());
+            Navigation.PushAsync(new CategorieList.List(AllGames()));
         }
     }
 

@@ -9,7 +9,6 @@ using static System.Net.Mime.MediaTypeNames;
 
 namespace GalsaNor.Page
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Main : ContentPage, INotifyPropertyChanged
     {
     }

@@ -54,9 +54,9 @@ namespace GalsaNor.Page.CategorieList
                 }
                 else
                 {
-                    var Itm = Home1.First(b => b.IdProduct == pro.IdProduct);
+                    var Itm = Pg.ListItems.First(b => b.IdProduct == pro.IdProduct);
                     Itm.TedadDarBag = (int)Res.TedadProduct;
-                    this.BindingContext = Home1;
+                    this.BindingContext = Pg;
                     DependencyService.Get<Toast>().Show(pro.NameEn + Environment.NewLine + "تعداد (" + Res.TedadProduct + ") به سبد خرید شما اضاف شد");
                 }
             }
@@ -88,9 +88,9 @@ namespace GalsaNor.Page.CategorieList
                         DependencyService.Get<Toast>().Show(pro.NameEn + "\n" + Res.Body);
                     else
                     {
-                        var Itm = Home1.First(b => b.IdProduct == pro.IdProduct);
+                        var Itm = Pg.ListItems.First(b => b.IdProduct == pro.IdProduct);
                         Itm.TedadDarBag = 0;
-                        this.BindingContext = this;
+                        this.BindingContext = Pg;
                         DependencyService.Get<Toast>().Show(pro.NameEn + "\n" + Res.Body);
                     }
                 }
@@ -105,9 +105,9 @@ namespace GalsaNor.Page.CategorieList
                     }
                     else
                     {
-                        var Itm = Home1.First(b => b.IdProduct == pro.IdProduct);
+                        var Itm = Pg.ListItems.First(b => b.IdProduct == pro.IdProduct);
                         Itm.TedadDarBag = (int)Res.TedadProduct;
-                        this.BindingContext = this;
+                        this.BindingContext = Pg;
                         if (Res.TedadProduct <= 0)
                             DependencyService.Get<Toast>().Show(pro.NameEn + Environment.NewLine + "از سبد خرید شما حذف شد");
                         else

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using GalsaNor.Model;
-using GalsaNor.Page.ReportsPage;
 using GalsaNor.Services;
 using GalsaNor.ViewModel;
 using Xamarin.Forms;

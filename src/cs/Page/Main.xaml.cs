@@ -1,4 +1,3 @@
-using Stg.Model;
 using System.Runtime.CompilerServices;
 using GalsaNor.ViewModel;
 using Xamarin.Forms;
@@ -7,7 +6,6 @@ using System.ComponentModel;
 
 namespace GalsaNor.Page
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	[XamlFilePath("Page\\Main.xaml")]
 	public partial class Main : ContentPage, INotifyPropertyChanged
 	{

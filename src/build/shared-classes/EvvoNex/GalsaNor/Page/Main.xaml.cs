@@ -8,6 +8,8 @@ namespace GalsaNor.Page
     {
         private sealed partial class cj
         {
+            internal Main root;
+
             internal object LoadDataTemplate()
             {
                 var productFrame = new Frame
