@@ -254,7 +254,7 @@ namespace Xamarin.Forms
                 if (!modal.SendBackButtonPressed())
                     app.PopModal();
             }
-            else if (!((app.MainPage as Shell)?.CurrentItem?.CurrentItem?.Pop() != null))
+            else if ((app.MainPage as Shell)?.CurrentItem?.CurrentItem?.Pop() == null)
                 app.MainPage.SendBackButtonPressed();
             return null;
         }

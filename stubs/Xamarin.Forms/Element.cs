@@ -41,6 +41,14 @@ namespace Xamarin.Forms
 
         internal virtual IEnumerable<Element> LogicalChildren => Enumerable.Empty<Element>();
 
+        // Makes the child one of this element's own.
+        internal T Adopt<T>(T child)
+        {
+            if (child is Element element)
+                element.Parent = this;
+            return child;
+        }
+
         protected override void OnBindingContextChanged()
         {
             foreach (var child in LogicalChildren.ToList())

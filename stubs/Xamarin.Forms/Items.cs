@@ -55,8 +55,8 @@ namespace Xamarin.Forms
         View Make(object item)
         {
             var view = Template?.CreateContent() as View ?? new Label { Text = item?.ToString() };
-            view.Parent = owner;
             view.BindingContext = item;
+            view.Parent = owner;
             return view;
         }
     }
@@ -74,7 +74,7 @@ namespace Xamarin.Forms
         public View View
         {
             get => view;
-            set { view = value; if (value != null) value.Parent = this; }
+            set => view = Adopt(value);
         }
 
         internal override IEnumerable<Element> LogicalChildren => view == null ? base.LogicalChildren : new[] { view };
@@ -130,7 +130,7 @@ namespace Xamarin.Forms
         public object Header
         {
             get => header;
-            set { header = value; if (value is Element element) element.Parent = this; }
+            set => header = Adopt(value);
         }
 
         public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;
@@ -173,8 +173,8 @@ namespace Xamarin.Forms
         {
             var text = isGroupHeader ? (GroupDisplayBinding as Binding)?.Evaluate(item) : item;
             var cell = template?.CreateContent() as Cell ?? new ViewCell { View = new Label { Text = text?.ToString() } };
-            cell.Parent = this;
             cell.BindingContext = item;
+            cell.Parent = this;
             return new Row { Cell = cell, Group = group, Item = item, IsGroupHeader = isGroupHeader };
         }
 
@@ -220,7 +220,7 @@ namespace Xamarin.Forms
         public object EmptyView
         {
             get => emptyView;
-            set { emptyView = value; if (value is Element element) element.Parent = this; }
+            set => emptyView = Adopt(value);
         }
 
         // The items scrolled into view leave no more than RemainingItemsThreshold items after them.

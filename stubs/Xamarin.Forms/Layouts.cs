@@ -96,7 +96,7 @@ namespace Xamarin.Forms
         public View Content
         {
             get => content;
-            set { content = value; if (value != null) value.Parent = this; }
+            set => content = Adopt(value);
         }
 
         internal override IEnumerable<Element> LogicalChildren => base.LogicalChildren.Append(Content).Where(c => c != null);

@@ -111,7 +111,7 @@ namespace Xamarin.Forms
         public View Content
         {
             get => content;
-            set { content = value; if (value != null) value.Parent = this; }
+            set => content = Adopt(value);
         }
 
         internal override IEnumerable<Element> LogicalChildren => content == null ? base.LogicalChildren : base.LogicalChildren.Append(content);

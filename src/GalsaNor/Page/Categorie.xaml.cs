@@ -29,12 +29,15 @@ namespace GalsaNor.Page
         {
             this.Cat = await BLL.GetListProductCategorie();
 
-            var Lst = new List<ProductCategorieViewModel>() { new ProductCategorieViewModel() { Id = 0, NameEn = "All Category", NameEnSlug = "all-category", NameFa="همه دسته ها" } };
+            var Lst = new List<ProductCategorieViewModel>() { AllCategory() };
 
             Lst.AddRange(this.Cat);
 
             this.Itm2.ItemsSource = Lst;
         }
+
+        // The item that lists every product.
+        internal static ProductCategorieViewModel AllCategory() => new ProductCategorieViewModel() { Id = 0, NameEn = "All Category", NameEnSlug = "all-category", NameFa="همه دسته ها" };
 
         private void Itm2_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {

@@ -190,22 +190,21 @@ namespace GalsaNor.Page
             return section;
         }
 
-        private static GalsaNor.ViewModel.ProductCategorieViewModel AllGames() => new GalsaNor.ViewModel.ProductCategorieViewModel { Id = 0, NameEn = "All Category", NameEnSlug = "all-category", NameFa = "همه دسته ها" };
         private void LowToTop(object sender, EventArgs e)
         {
-            Navigation.PushAsync(new CategorieList.List(AllGames()));
+            Navigation.PushAsync(new CategorieList.List(Categorie.AllCategory()));
         }
         private void TopToLow(object sender, EventArgs e)
         {
-            Navigation.PushAsync(new CategorieList.List(AllGames()));
+            Navigation.PushAsync(new CategorieList.List(Categorie.AllCategory()));
         }
         private void NewToOld(object sender, EventArgs e)
         {
-            Navigation.PushAsync(new CategorieList.List(AllGames()));
+            Navigation.PushAsync(new CategorieList.List(Categorie.AllCategory()));
         }
         private void OldToNew(object sender, EventArgs e)
         {
-            Navigation.PushAsync(new CategorieList.List(AllGames()));
+            Navigation.PushAsync(new CategorieList.List(Categorie.AllCategory()));
         }
     }
 

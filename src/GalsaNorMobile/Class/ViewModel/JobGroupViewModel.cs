@@ -3,10 +3,10 @@ using GalsaNorMobile.Class.DataBase;
 
 namespace GalsaNorMobile.Class.ViewModel
 {
-    // A heading of the terms and conditions that opens and shuts over its text.
-    public class JobGroupViewModel : ObservableCollection<JobClassModel>
+    // A group heading that opens and shuts over its items, with the icon its button shows.
+    public class JobGroup<T> : ObservableCollection<T>
     {
-        public JobGroupViewModel(string title, bool expanded)
+        public JobGroup(string title, bool expanded)
         {
             Title = title;
             Expanded = expanded;
@@ -16,6 +16,12 @@ namespace GalsaNorMobile.Class.ViewModel
         public bool Expanded { get; set; }
         public int JobItems { get; set; }
         public string StateIcon => Expanded ? "collapse" : "expand";
+    }
+
+    // A heading of the terms and conditions over its text.
+    public class JobGroupViewModel : JobGroup<JobClassModel>
+    {
+        public JobGroupViewModel(string title, bool expanded) : base(title, expanded) { }
 
         public static ObservableCollection<JobGroupViewModel> Contents { get; } = new ObservableCollection<JobGroupViewModel>
         {

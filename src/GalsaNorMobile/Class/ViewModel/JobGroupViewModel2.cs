@@ -12,19 +12,10 @@ namespace GalsaNorMobile.Class.ViewModel
         public IEnumerable Description { get; set; }
     }
 
-    // A ticket of the logged-in customer that opens and shuts over its messages.
-    public class JobGroupViewModel2 : ObservableCollection<JobClassModel2>
+    // A ticket of the logged-in customer over its messages.
+    public class JobGroupViewModel2 : JobGroup<JobClassModel2>
     {
-        public JobGroupViewModel2(string title, bool expanded)
-        {
-            Title = title;
-            Expanded = expanded;
-        }
-
-        public string Title { get; set; }
-        public bool Expanded { get; set; }
-        public int JobItems { get; set; }
-        public string StateIcon => Expanded ? "collapse" : "expand";
+        public JobGroupViewModel2(string title, bool expanded) : base(title, expanded) { }
 
         public static ObservableCollection<JobGroupViewModel2> Contents
         {
