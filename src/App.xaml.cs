@@ -18,6 +18,7 @@ namespace GalsaNor
             {
                 Task.Run(async () =>
                 {
+                    _User.Password = await SecureStorage.GetAsync("LoginPassword");
                     var s = new SecurityViewModel()
                     {
                         IsExitAcount = _User.IsExitAcount,

@@ -104,6 +104,7 @@ namespace GalsaNor.Page.ProfilePage
             };
             App.model = modell;
             Preferences.Set("LoginModel", JsonConvert.SerializeObject(modell));
+            SecureStorage.Remove("LoginPassword");
             OnAppearing();
         }
 
@@ -130,6 +131,7 @@ namespace GalsaNor.Page.ProfilePage
                 };
                 App.model = modell;
                 Preferences.Set("LoginModel", JsonConvert.SerializeObject(modell));
+                await SecureStorage.SetAsync("LoginPassword", TxtPass.Text);
                 OnAppearing();
             }
             else

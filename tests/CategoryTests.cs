@@ -21,6 +21,9 @@ namespace GalsaNor.Tests
             phone.TapOver("item", "استراتژیک");
             Assert.StartsWith("== استراتژیک ==", phone.Screen);
             Assert.Equal("7 از 7", Phone.LastToast);
+            phone.Tap("toolbar: جستجو در دسته");
+            phone.Do("back");
+            Assert.StartsWith("== استراتژیک ==", phone.Screen);
             phone.Tap("add_circle", after: "Splendor");
             Assert.Matches(@"Splendor\n.*\n.*\n1\n", phone.Screen);
             phone.Tap("add_circle", after: "Splendor");

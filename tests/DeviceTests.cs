@@ -1,3 +1,5 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using Xunit;
 
@@ -17,6 +19,8 @@ namespace GalsaNor.Tests
             Assert.Contains("user@example.com\nکد معرف", run);
             Assert.Matches(@"> tab 2\n.*\n\[1\] button: خالی کردن سبد خرید.*\nAzul\n.*\n.*\n2\n.*\nCatan\n🛒 1,850,000\n.*\n1\n", run);
 
+            Assert.DoesNotContain("galsa123", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "xamarin.essentials.preferences.json")));
+
             using var again = new Phone(forgetLogin: false);
             again.Tab("پروفایل من");
             Assert.Contains("user@example.com", again.Screen);
@@ -31,6 +35,16 @@ namespace GalsaNor.Tests
             phone.Do("answer no");
             Assert.DoesNotContain("alert:", phone.Screen);
             Assert.Contains("*4 صفحه نخست", phone.Screen);
+
+            using var app = Process.Start(new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
+                { RedirectStandardInput = true, RedirectStandardOutput = true });
+            var run = app.StandardOutput.ReadToEndAsync();
+            app.StandardInput.Write("back\nanswer yes\n");
+            app.StandardInput.Flush();
+            bool ended = app.WaitForExit(30000);
+            if (!ended)
+                app.Kill();
+            Assert.True(ended, "the app is still running after yes:\n" + run.Result);
         }
     }
 }

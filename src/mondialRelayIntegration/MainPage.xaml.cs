@@ -19,7 +19,7 @@ namespace GalsaNor
                 if (await DisplayAlert("خروج", "مایل به خروج هستید؟", "بله", "خیر"))
                 {
                     base.OnBackButtonPressed();
-                    System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
+                    System.Diagnostics.Process.GetCurrentProcess().Kill();
                 }
             });
             return true;

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics.Tracing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -59,7 +60,8 @@ namespace Xamarin.Forms
         readonly List<Action> tabs = new List<Action>();
         readonly List<ItemsView> itemsViews = new List<ItemsView>();
         readonly Dictionary<ItemsView, (object, int)> loaded = new Dictionary<ItemsView, (object, int)>();
-        int inFlight, operations;
+        readonly Network network;
+        int inFlight, operations, requests, answers, answersSeen;
         Application app;
 
         internal ConsoleDevice(TextWriter output)
@@ -68,6 +70,39 @@ namespace Xamarin.Forms
             context = new UiContext(this);
             thread = new Thread(Loop) { IsBackground = true, Name = "UI" };
             thread.Start();
+            network = new Network { Device = this };
+        }
+
+        // HttpClient's own events: a request still on the network keeps the app busy; so does the answer to one made on
+        // the UI thread, until the UI thread has begun something after it (the continuation of the code that awaits it).
+        sealed class Network : EventListener
+        {
+            readonly AsyncLocal<bool> madeOnUi = new AsyncLocal<bool>();
+            public ConsoleDevice Device;
+
+            protected override void OnEventSourceCreated(EventSource source)
+            {
+                if (source.Name == "System.Net.Http")
+                    EnableEvents(source, EventLevel.Informational);
+            }
+
+            protected override void OnEventWritten(EventWrittenEventArgs e)
+            {
+                var device = Device;
+                if (device == null)
+                    return;
+                if (e.EventName == "RequestStart")
+                {
+                    Interlocked.Increment(ref device.requests);
+                    madeOnUi.Value = Thread.CurrentThread == device.thread;
+                }
+                else if (e.EventName == "RequestStop")
+                {
+                    if (madeOnUi.Value)
+                        Interlocked.Increment(ref device.answers);
+                    Interlocked.Decrement(ref device.requests);
+                }
+            }
         }
 
         void Loop()
@@ -75,6 +110,7 @@ namespace Xamarin.Forms
             SynchronizationContext.SetSynchronizationContext(context);
             foreach (var (callback, state) in queue.GetConsumingEnumerable())
             {
+                Volatile.Write(ref answersSeen, Volatile.Read(ref answers));
                 try { callback(state); }
                 catch (Exception e) { output.WriteLine($"crash: {e.GetType().Name}: {e.Message}"); }
                 finally { Interlocked.Decrement(ref inFlight); }
@@ -106,13 +142,14 @@ namespace Xamarin.Forms
             return alert.Answer.Task;
         }
 
-        // Nothing queued, nothing running, no async handler still going but those that wait for an alert.
+        // Nothing queued, nothing running, no request on the network, no async handler still going but those that wait for an alert.
         bool Idle
         {
             get
             {
                 lock (alerts)
-                    return Volatile.Read(ref inFlight) == 0 && Volatile.Read(ref operations) <= alerts.Count;
+                    return Volatile.Read(ref inFlight) == 0 && Volatile.Read(ref requests) == 0 && Volatile.Read(ref operations) <= alerts.Count
+                        && Volatile.Read(ref answersSeen) == Volatile.Read(ref answers);
             }
         }
 
@@ -376,6 +413,7 @@ namespace Xamarin.Forms
 
         public void Dispose()
         {
+            network.Dispose();
             queue.CompleteAdding();
             thread.Join(TimeSpan.FromSeconds(5));
             if (Device.PlatformServices == this)

@@ -1,11 +1,15 @@
 // Stand-in for Xamarin.Essentials: Preferences kept in a file beside the program (so a login survives a restart),
+// SecureStorage kept encrypted in another file with its key in a file only the user may read (the phone's keystore),
 // and Connectivity read from the machine's network interfaces.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
+using System.Security.Cryptography;
+using System.Text;
 using System.Text.Json;
+using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
 {
@@ -30,6 +34,70 @@ namespace Xamarin.Essentials
                 var all = Read();
                 all[key] = value;
                 File.WriteAllText(path, JsonSerializer.Serialize(all));
+            }
+        }
+    }
+
+    // Each value sealed with AES-GCM: its nonce (12 bytes), its tag (16), then the cipher text.
+    public static class SecureStorage
+    {
+        static readonly string path = Path.Combine(AppContext.BaseDirectory, "xamarin.essentials.securestorage.json");
+        static readonly string keyPath = Path.Combine(AppContext.BaseDirectory, "xamarin.essentials.securestorage.key");
+        static readonly object gate = new object();
+
+        static Dictionary<string, string> Read()
+            => File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)) : new Dictionary<string, string>();
+
+        static AesGcm Cipher()
+        {
+            if (!File.Exists(keyPath))
+                File.WriteAllBytes(keyPath, RandomNumberGenerator.GetBytes(32));
+            if (!OperatingSystem.IsWindows())
+                File.SetUnixFileMode(keyPath, UnixFileMode.UserRead | UnixFileMode.UserWrite);
+            return new AesGcm(File.ReadAllBytes(keyPath), 16);
+        }
+
+        // The value kept under the key, or null when there is none or it no longer opens with the key.
+        public static Task<string> GetAsync(string key)
+        {
+            lock (gate)
+            {
+                if (!Read().TryGetValue(key, out var sealedValue))
+                    return Task.FromResult<string>(null);
+                var bytes = Convert.FromBase64String(sealedValue);
+                var plain = new byte[bytes.Length - 28];
+                using var cipher = Cipher();
+                try { cipher.Decrypt(bytes.AsSpan(0, 12), bytes.AsSpan(28), bytes.AsSpan(12, 16), plain); }
+                catch (CryptographicException) { return Task.FromResult<string>(null); }
+                return Task.FromResult(Encoding.UTF8.GetString(plain));
+            }
+        }
+
+        public static Task SetAsync(string key, string value)
+        {
+            lock (gate)
+            {
+                var plain = Encoding.UTF8.GetBytes(value);
+                var bytes = new byte[28 + plain.Length];
+                RandomNumberGenerator.Fill(bytes.AsSpan(0, 12));
+                using (var cipher = Cipher())
+                    cipher.Encrypt(bytes.AsSpan(0, 12), plain, bytes.AsSpan(28), bytes.AsSpan(12, 16));
+                var all = Read();
+                all[key] = Convert.ToBase64String(bytes);
+                File.WriteAllText(path, JsonSerializer.Serialize(all));
+            }
+            return Task.CompletedTask;
+        }
+
+        public static bool Remove(string key)
+        {
+            lock (gate)
+            {
+                var all = Read();
+                if (!all.Remove(key))
+                    return false;
+                File.WriteAllText(path, JsonSerializer.Serialize(all));
+                return true;
             }
         }
     }

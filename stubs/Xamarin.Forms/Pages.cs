@@ -13,6 +13,8 @@ namespace Xamarin.Forms
         Task<Page> PopAsync();
         Task PushModalAsync(Page page);
         Task<Page> PopModalAsync();
+        IReadOnlyList<Page> NavigationStack { get; }
+        IReadOnlyList<Page> ModalStack { get; }
     }
 
     sealed class PageNavigation : INavigation
@@ -47,6 +49,10 @@ namespace Xamarin.Forms
         }
 
         public Task<Page> PopModalAsync() => Task.FromResult(Application.Current.PopModal());
+
+        // The pages pushed on the page's tab, the top one last; the modal pages over the app.
+        public IReadOnlyList<Page> NavigationStack => Section?.Stack ?? new List<Page>();
+        public IReadOnlyList<Page> ModalStack => Application.Current.ModalStack;
     }
 
     public class Page : VisualElement

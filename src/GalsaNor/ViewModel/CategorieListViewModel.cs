@@ -42,21 +42,22 @@ namespace GalsaNor.ViewModel
             }
         }
         //==========================================================================
-        private void GetNextPageOfData()
+        private async void GetNextPageOfData()
         {
+            if (IsRefreshing) return;
             IsRefreshing = true;
 
-            Initialize();
+            await Initialize();
 
             IsRefreshing = false;
         }
         //==========================================================================
-        public void Initialize()
+        public async Task Initialize()
         {
             if (IsEnd) return;
             Task<ProductByIdCategoriePageLoad> TaskGetListProductByCategorie
-                = Task.Run(() => Services.BLL.GetListProductForCategorie(NameEnSlug, PageIndex + 1));
-            ProductByIdCategoriePageLoad PL = TaskGetListProductByCategorie.Result;
+                = Services.BLL.GetListProductForCategorie(NameEnSlug, PageIndex + 1);
+            ProductByIdCategoriePageLoad PL = await TaskGetListProductByCategorie;
             if (PL != null && PL.ProductByCategorie.Count > 0)
             {
                 int countnow=0; 

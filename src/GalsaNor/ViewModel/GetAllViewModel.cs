@@ -235,8 +235,7 @@ namespace GalsaNor.ViewModel
         #endregion
         public HamePageMultiViewModel()
         {
-            Task<int> taskFillStep = Task.Run(() => MethosFillStep());
-            taskFillStep.Wait();
+            Task<int> taskFillStep = MethosFillStep();
         }
         private async Task<int> MethosFillStep()
         {
@@ -253,6 +252,7 @@ namespace GalsaNor.ViewModel
 
             List<SlideShowViewModel> Show = await BLL.GetListSlideShow(1);
             SlideShow = new ObservableCollection<SlideShowViewModel>(Show);
+            OnPropertyChanged(string.Empty);
 
             return 1;
         }

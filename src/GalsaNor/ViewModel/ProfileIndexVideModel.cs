@@ -332,6 +332,7 @@ namespace GalsaNor.ViewModel
             }
         }
         string password;
+        [Newtonsoft.Json.JsonIgnore]
         public string Password
         {
             get { return password; }

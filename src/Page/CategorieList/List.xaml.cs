@@ -134,7 +134,8 @@ namespace GalsaNor.Page.CategorieList
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-            Navigation.PopAsync();
+            if (Navigation.NavigationStack.LastOrDefault() == this && Navigation.ModalStack.Count == 0)
+                Navigation.PopAsync();
         }
 
         private void ToolbarItem_Clicked(object sender, EventArgs e)

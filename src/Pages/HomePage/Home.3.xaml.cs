@@ -200,6 +200,7 @@ namespace GalsaNor.Pages.HomePage
                                 CurrentList, null);
                         return;
                     }
+                    return;
                 }
                 TedadBag.Text = (Convert.ToInt16(TedadBag.Text) - 1).ToString();
                 ((Entry)this.FindByName("SearchBagDetail")).Focus();

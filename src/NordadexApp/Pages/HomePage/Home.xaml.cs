@@ -32,6 +32,7 @@ namespace GalsaNor.Pages.HomePage
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+            MessagingCenter.Unsubscribe<App>(Xamarin.Forms.Application.Current, "RefreshBag");
         }
 
         protected override void OnAppearing()
