@@ -18,22 +18,25 @@ namespace Xamarin.Essentials
         static readonly string path = Path.Combine(AppContext.BaseDirectory, "xamarin.essentials.preferences.json");
         static readonly object gate = new object();
 
-        static Dictionary<string, string> Read()
-            => File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)) : new Dictionary<string, string>();
+        // The keys and values kept in a file (Preferences' and SecureStorage's).
+        internal static Dictionary<string, string> Read(string file)
+            => File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new Dictionary<string, string>();
+
+        internal static void Write(string file, Dictionary<string, string> all) => File.WriteAllText(file, JsonSerializer.Serialize(all));
 
         public static string Get(string key, string defaultValue)
         {
             lock (gate)
-                return Read().TryGetValue(key, out var value) ? value : defaultValue;
+                return Read(path).TryGetValue(key, out var value) ? value : defaultValue;
         }
 
         public static void Set(string key, string value)
         {
             lock (gate)
             {
-                var all = Read();
+                var all = Read(path);
                 all[key] = value;
-                File.WriteAllText(path, JsonSerializer.Serialize(all));
+                Write(path, all);
             }
         }
     }
@@ -44,9 +47,6 @@ namespace Xamarin.Essentials
         static readonly string path = Path.Combine(AppContext.BaseDirectory, "xamarin.essentials.securestorage.json");
         static readonly string keyPath = Path.Combine(AppContext.BaseDirectory, "xamarin.essentials.securestorage.key");
         static readonly object gate = new object();
-
-        static Dictionary<string, string> Read()
-            => File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)) : new Dictionary<string, string>();
 
         static AesGcm Cipher()
         {
@@ -62,7 +62,7 @@ namespace Xamarin.Essentials
         {
             lock (gate)
             {
-                if (!Read().TryGetValue(key, out var sealedValue))
+                if (!Preferences.Read(path).TryGetValue(key, out var sealedValue))
                     return Task.FromResult<string>(null);
                 var bytes = Convert.FromBase64String(sealedValue);
                 var plain = new byte[bytes.Length - 28];
@@ -82,9 +82,9 @@ namespace Xamarin.Essentials
                 RandomNumberGenerator.Fill(bytes.AsSpan(0, 12));
                 using (var cipher = Cipher())
                     cipher.Encrypt(bytes.AsSpan(0, 12), plain, bytes.AsSpan(28), bytes.AsSpan(12, 16));
-                var all = Read();
+                var all = Preferences.Read(path);
                 all[key] = Convert.ToBase64String(bytes);
-                File.WriteAllText(path, JsonSerializer.Serialize(all));
+                Preferences.Write(path, all);
             }
             return Task.CompletedTask;
         }
@@ -93,10 +93,10 @@ namespace Xamarin.Essentials
         {
             lock (gate)
             {
-                var all = Read();
+                var all = Preferences.Read(path);
                 if (!all.Remove(key))
                     return false;
-                File.WriteAllText(path, JsonSerializer.Serialize(all));
+                Preferences.Write(path, all);
                 return true;
             }
         }
