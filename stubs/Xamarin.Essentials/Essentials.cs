@@ -51,9 +51,11 @@ namespace Xamarin.Essentials
         static AesGcm Cipher()
         {
             if (!File.Exists(keyPath))
+            {
                 File.WriteAllBytes(keyPath, RandomNumberGenerator.GetBytes(32));
-            if (!OperatingSystem.IsWindows())
-                File.SetUnixFileMode(keyPath, UnixFileMode.UserRead | UnixFileMode.UserWrite);
+                if (!OperatingSystem.IsWindows())
+                    File.SetUnixFileMode(keyPath, UnixFileMode.UserRead | UnixFileMode.UserWrite);
+            }
             return new AesGcm(File.ReadAllBytes(keyPath), 16);
         }
 
