@@ -5,8 +5,15 @@ namespace GalsaNor.Page
 {
     public partial class Main : INotifyPropertyChanged
     {
-        private sealed partial class cn
+        private sealed partial class PopularTemplate
         {
+            internal object[] parentValues;
+            internal Main root;
+
+            public PopularTemplate()
+            {
+            }
+
             internal object LoadDataTemplate()
             {
                 bool largeScreen = Device.Idiom == TargetIdiom.Tablet || Device.Idiom == TargetIdiom.Desktop;
@@ -47,7 +54,7 @@ namespace GalsaNor.Page
                 {
                     FontAttributes = FontAttributes.Bold,
                     Margin = new Thickness(5.0, 0.0, 5.0, 5.0),
-                    TextColor = new Color(0.3607843220233917, 0.3607843220233917, 0.8392156958580017, 1.0),
+                    TextColor = Color.FromHex("#5C5CD6"),
                     VerticalOptions = LayoutOptions.CenterAndExpand,
                     HorizontalOptions = LayoutOptions.CenterAndExpand
                 };

@@ -10,7 +10,7 @@ namespace GalsaNor.Page
 {
     public partial class Main : ContentPage, INotifyPropertyChanged
     {
-        private sealed partial class cl
+        private sealed partial class MostViewedTemplate
         {
             internal Main root;
 

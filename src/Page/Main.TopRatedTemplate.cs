@@ -46,7 +46,7 @@ namespace GalsaNor.Page
             {
                 FontAttributes = Xamarin.Forms.FontAttributes.Bold,
                 Margin = new Xamarin.Forms.Thickness(5, 0, 5, 5),
-                TextColor = new Xamarin.Forms.Color(0.3607843220233917, 0.3607843220233917, 0.8392156958580017, 1.0),
+                TextColor = Xamarin.Forms.Color.FromHex("#5C5CD6"),
 
                 VerticalOptions = Xamarin.Forms.LayoutOptions.CenterAndExpand,
                 HorizontalOptions = Xamarin.Forms.LayoutOptions.CenterAndExpand

@@ -6,7 +6,7 @@ namespace GalsaNor.Page
 {
     public partial class Main : ContentPage
     {
-        private sealed partial class ck
+        private sealed partial class LatestTemplate
         {
             internal Main root;
 
@@ -65,7 +65,7 @@ namespace GalsaNor.Page
                 var priceLabel = new Label();
                 priceLabel.FontAttributes = FontAttributes.Bold;
                 priceLabel.Margin = new Thickness(5, 0, 5, 5);
-                priceLabel.TextColor = new Color(0.3607843220233917, 0.3607843220233917, 0.8392156958580017, 1d);
+                priceLabel.TextColor = Color.FromHex("#5C5CD6");
                 priceLabel.SetBinding(Label.TextProperty, new Binding("TotalPrice", stringFormat: "🛒 {0:N0}"));
                 priceLabel.VerticalOptions = LayoutOptions.CenterAndExpand;
                 priceLabel.HorizontalOptions = LayoutOptions.CenterAndExpand;

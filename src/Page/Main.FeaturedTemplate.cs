@@ -6,7 +6,7 @@ namespace GalsaNor.Page
 {
     public partial class Main
     {
-        private sealed partial class cj
+        private sealed partial class FeaturedTemplate
         {
             internal Main root;
 

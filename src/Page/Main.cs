@@ -19,6 +19,7 @@ namespace GalsaNor.Page
 
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
+    [XamlFilePath("Page\\Main.xaml")]
 
     public partial class Main : ContentPage
 
@@ -97,11 +98,11 @@ namespace GalsaNor.Page
                 UnselectedIndicatorStyle = (Style)Resources["InactiveIndicator"]
             });
 
-            Itm1 = CreateCoverFlow("Step1", positionShift, new DataTemplate(new cj { root = this }.LoadDataTemplate));
-            Itm2 = CreateCoverFlow("Step2", positionShift, new DataTemplate(new ck { root = this }.LoadDataTemplate));
-            Itm3 = CreateCoverFlow("Step3", positionShift, new DataTemplate(new cl { root = this }.LoadDataTemplate));
+            Itm1 = CreateCoverFlow("Step1", positionShift, new DataTemplate(new FeaturedTemplate { root = this }.LoadDataTemplate));
+            Itm2 = CreateCoverFlow("Step2", positionShift, new DataTemplate(new LatestTemplate { root = this }.LoadDataTemplate));
+            Itm3 = CreateCoverFlow("Step3", positionShift, new DataTemplate(new MostViewedTemplate { root = this }.LoadDataTemplate));
             Itm4 = CreateCoverFlow("Step4", positionShift, new DataTemplate(LoadDataTemplate));
-            Itm5 = CreateCoverFlow("Step5", positionShift, new DataTemplate(new cn { root = this }.LoadDataTemplate));
+            Itm5 = CreateCoverFlow("Step5", positionShift, new DataTemplate(new PopularTemplate { root = this }.LoadDataTemplate));
 
             var itemsLayout = new StackLayout
             {
