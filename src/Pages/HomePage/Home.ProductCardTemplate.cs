@@ -5,7 +5,7 @@ namespace GalsaNor.Pages.HomePage
 {
     public partial class Home : ContentPage
     {
-        private sealed partial class dd
+        private sealed partial class ProductCardTemplate
         {
             internal object LoadDataTemplate()
             {
