@@ -42,7 +42,7 @@ namespace GalsaNor.Page
                 var bt = (Button)sender;
                 var pro = bt.CommandParameter as HomePageViewModel;
 
-              var Res=await  BLL.AddToCart((decimal)pro.IdProduct, 1, 1);
+              var Res=await  BLL.AddToCart(pro.IdProduct, 1, 1);
                 if (!Res.Status)
                 {
                     DependencyService.Get<Toast>().Show( pro.NameEn + "\n" + Res.Body);
@@ -106,7 +106,7 @@ namespace GalsaNor.Page
                 }
                 if (pro.TedadDarBag == 1)
                 {
-                    var Res2 = await BLL.ShoppingCartDetailDeleteProduct((decimal)pro.IdProduct);
+                    var Res2 = await BLL.ShoppingCartDetailDeleteProduct(pro.IdProduct);
                     if (!Res2.Status)
                     {
                         DependencyService.Get<Toast>().Show( pro.NameEn + "\n" + Res2.Body);
@@ -152,7 +152,7 @@ namespace GalsaNor.Page
                 {
 
                     pro.TedadDarBag -= 1;
-                    var Res = await BLL.AddToCart((decimal)pro.IdProduct, pro.TedadDarBag,0);
+                    var Res = await BLL.AddToCart(pro.IdProduct, pro.TedadDarBag,0);
                     if (!Res.Status)
                     {
                         DependencyService.Get<Toast>().Show(pro.NameEn + "\n" + Res.Body);

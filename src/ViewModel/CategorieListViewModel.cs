@@ -55,14 +55,11 @@ namespace GalsaNor.ViewModel
         public async Task Initialize()
         {
             if (IsEnd) return;
-            Task<ProductByIdCategoriePageLoad> TaskGetListProductByCategorie
-                = Services.BLL.GetListProductForCategorie(NameEnSlug, PageIndex + 1);
-            ProductByIdCategoriePageLoad PL = await TaskGetListProductByCategorie;
+            ProductByIdCategoriePageLoad PL = await Services.BLL.GetListProductForCategorie(NameEnSlug, PageIndex + 1);
             if (PL != null && PL.ProductByCategorie.Count > 0)
             {
-                int countnow=0; 
                 PageIndex++;
-                countnow = ListItems.Count + PL.ProductByCategorie.Count;
+                int countnow = ListItems.Count + PL.ProductByCategorie.Count;
                 foreach (var item in PL.ProductByCategorie)
                 {
                     ListItems.Add(item);

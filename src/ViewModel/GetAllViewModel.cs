@@ -235,7 +235,7 @@ namespace GalsaNor.ViewModel
         #endregion
         public HamePageMultiViewModel()
         {
-            Task<int> taskFillStep = MethosFillStep();
+            _ = MethosFillStep();
         }
         private async Task<int> MethosFillStep()
         {
