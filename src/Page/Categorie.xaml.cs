@@ -20,12 +20,12 @@ namespace GalsaNor.Page
 
         protected async override void OnAppearing()
         {
-            await RefreshSlideShow();
+            await RefreshCategories();
 
             base.OnAppearing();
         }
 
-        private async Task RefreshSlideShow()
+        private async Task RefreshCategories()
         {
             this.Cat = await BLL.GetListProductCategorie();
 

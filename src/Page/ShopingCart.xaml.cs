@@ -11,7 +11,7 @@ namespace GalsaNor.Page
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ShopingCart : ContentPage
     {
-        public List<ShoppingCartViewModel> Home1 { get; set; } = new List<ShoppingCartViewModel>();
+        public List<ShoppingCartViewModel> Cart { get; set; } = new List<ShoppingCartViewModel>();
 
         public ShopingCart()
         {
@@ -21,8 +21,8 @@ namespace GalsaNor.Page
         protected override async void OnAppearing()
         {
             BindingContext = null;
-            Home1 = await BLL.GetListProductShopingCart();
-            BindingContext = Home1;
+            Cart = await BLL.GetListProductShopingCart();
+            BindingContext = Cart;
         }
 
         private async void Plus_Clicked(object sender, EventArgs e)

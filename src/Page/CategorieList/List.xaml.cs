@@ -15,7 +15,7 @@ namespace GalsaNor.Page.CategorieList
     {
         ProductCategorieViewModel ModelPage { get; set; } = new ProductCategorieViewModel();
         CategorieListViewModel Pg { get; set; } = new CategorieListViewModel("");
-        public List<GetListProductByCategorieModel> Home1 { get; set; } = new List<GetListProductByCategorieModel>();
+        public List<GetListProductByCategorieModel> Products { get; set; } = new List<GetListProductByCategorieModel>();
 
         public List(ProductCategorieViewModel mdl)
         {
@@ -39,8 +39,7 @@ namespace GalsaNor.Page.CategorieList
                 if (!App.model.Status)
                 {
                     DependencyService.Get<Toast>().Show("ابتدا به برنامه ورود کنید");
-                    var shell = (Application.Current.MainPage as Shell);
-                    await shell.GoToAsync("//tabbar/tab/profile");
+                    await (Application.Current.MainPage as Shell).GoToAsync("//tabbar/tab/profile");
                     return;
                 }
                 var bt = (Button)sender;
@@ -55,7 +54,7 @@ namespace GalsaNor.Page.CategorieList
                 else
                 {
                     var Itm = Pg.ListItems.First(b => b.IdProduct == pro.IdProduct);
-                    Itm.TedadDarBag = (int)Res.TedadProduct;
+                    Itm.TedadDarBag = Res.TedadProduct;
                     this.BindingContext = Pg;
                     DependencyService.Get<Toast>().Show(pro.NameEn + Environment.NewLine + "تعداد (" + Res.TedadProduct + ") به سبد خرید شما اضاف شد");
                 }
@@ -73,8 +72,7 @@ namespace GalsaNor.Page.CategorieList
                 if (!App.model.Status)
                 {
                     DependencyService.Get<Toast>().Show("ابتدا به برنامه ورود کنید");
-                    var shell = (Application.Current.MainPage as Shell);
-                    await shell.GoToAsync("//tabbar/tab/profile");
+                    await (Application.Current.MainPage as Shell).GoToAsync("//tabbar/tab/profile");
                     return;
                 }
                 var bt = (Button)sender;
@@ -106,7 +104,7 @@ namespace GalsaNor.Page.CategorieList
                     else
                     {
                         var Itm = Pg.ListItems.First(b => b.IdProduct == pro.IdProduct);
-                        Itm.TedadDarBag = (int)Res.TedadProduct;
+                        Itm.TedadDarBag = Res.TedadProduct;
                         this.BindingContext = Pg;
                         if (Res.TedadProduct <= 0)
                             DependencyService.Get<Toast>().Show(pro.NameEn + Environment.NewLine + "از سبد خرید شما حذف شد");

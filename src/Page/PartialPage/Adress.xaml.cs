@@ -20,10 +20,10 @@ namespace GalsaNor.Page.PartialPage
         protected async override void OnAppearing()
         {
             base.OnAppearing();
-            List<NameValueViewModel> Pro = await BLL.GetListProvince();
+            List<NameValueViewModel> Provinces = await BLL.GetListProvince();
             List<CustomerAddresViewModel> Adr = await BLL.GetListCustomerAddres(2);
 
-            DropProvince.ItemsSource = Pro;
+            DropProvince.ItemsSource = Provinces;
             LstAdress.ItemsSource = Adr;
 
         }
@@ -72,9 +72,9 @@ namespace GalsaNor.Page.PartialPage
             NameValueViewModel mdl = p.SelectedItem as NameValueViewModel;
             if (mdl == null)
                 return;
-            List<NameValueViewModel> Pro = await BLL.GetListCity(int.Parse( mdl.Id));
+            List<NameValueViewModel> Cities = await BLL.GetListCity(int.Parse( mdl.Id));
 
-            TxtIdCity.ItemsSource = Pro;
+            TxtIdCity.ItemsSource = Cities;
         }
 
         private async void Switch_Toggled(object sender, ToggledEventArgs e)

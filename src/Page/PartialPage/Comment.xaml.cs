@@ -13,7 +13,7 @@ namespace GalsaNor.Page.PartialPage
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Comment : ContentPage
     {//ایجاد لیست از کلاس نظرات
-        public List<ProductCommentViewModel> Home1 { get; set; } = new List<ProductCommentViewModel>();
+        public List<ProductCommentViewModel> Comments { get; set; } = new List<ProductCommentViewModel>();
         public Comment()
         {
             InitializeComponent();
@@ -23,9 +23,9 @@ namespace GalsaNor.Page.PartialPage
         {
             BindingContext = null;
 			//فراخوانی به دیتابیس
-            Home1 = await BLL.GetListProductComment();
-            BindingContext = Home1;
-            LblCounter.IsVisible = Home1.Count > 0 ? false : true;
+            Comments = await BLL.GetListProductComment();
+            BindingContext = Comments;
+            LblCounter.IsVisible = Comments.Count == 0;
         }
         //رخداد حذف فعالیت یک نظر
         async void BtnDelAll_Clicked(System.Object sender, System.EventArgs e)

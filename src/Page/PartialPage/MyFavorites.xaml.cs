@@ -13,7 +13,7 @@ namespace GalsaNor.Page.PartialPage
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyFavorites : ContentPage
     {
-        public List<ProductFavoriteViewModel> Home1 { get; set; } = new List<ProductFavoriteViewModel>();
+        public List<ProductFavoriteViewModel> Favorites { get; set; } = new List<ProductFavoriteViewModel>();
 
         public MyFavorites()
         {
@@ -24,9 +24,9 @@ namespace GalsaNor.Page.PartialPage
         {
             BindingContext = null;
 
-            Home1 = await BLL.GetListProductFavorite();
+            Favorites = await BLL.GetListProductFavorite();
 
-            BindingContext = Home1;
+            BindingContext = Favorites;
         }
         private async void ClickImage(object sender, EventArgs eventArgs)
         {

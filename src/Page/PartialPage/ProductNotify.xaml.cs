@@ -11,7 +11,7 @@ namespace GalsaNor.Page.PartialPage
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProductNotify : ContentPage
     {
-        public List<ProductNotifyViewModel> Home1 { get; set; } = new List<ProductNotifyViewModel>();
+        public List<ProductNotifyViewModel> Notifies { get; set; } = new List<ProductNotifyViewModel>();
 
         public ProductNotify()
         {
@@ -20,8 +20,8 @@ namespace GalsaNor.Page.PartialPage
         protected override async void OnAppearing()
         {
             BindingContext = null;
-            Home1 = await BLL.GetListProductNotify();
-            BindingContext = Home1;
+            Notifies = await BLL.GetListProductNotify();
+            BindingContext = Notifies;
         }
         private async void ClickImage(object sender, EventArgs eventArgs)
         {

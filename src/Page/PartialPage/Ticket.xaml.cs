@@ -25,14 +25,14 @@ namespace GalsaNor.Page.PartialPage
         {
             base.OnAppearing();
             BindingContext = null;
-            List<TicketCategorieViewModel> Pro = await BLL.GetListTicketCategorie();
-            TxtIdTicketCategorie.ItemsSource = Pro;
+            List<TicketCategorieViewModel> Categories = await BLL.GetListTicketCategorie();
+            TxtIdTicketCategorie.ItemsSource = Categories;
             getContents = JobGroupViewModel2.Contents;
             UpdateListContent();
             TxtBody.Text = "";
             TxtTitle.Text = "";
             TxtIdTicketCategorie.SelectedIndex = -1;
-            LblCounter.IsVisible = getContents.Count > 0 ? false : true;
+            LblCounter.IsVisible = getContents.Count == 0;
         }
         private void HeaderTapped(object sender, System.EventArgs args)
         {

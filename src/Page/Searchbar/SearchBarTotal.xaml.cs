@@ -52,9 +52,9 @@ namespace GalsaNor.Page.Searchbar
                     else
                     {
 
-                        var ListMasterMenu = await Services.BLL.GetListProductByIdCategorie(TxtSearchKey.Text);
+                        var Products = await Services.BLL.GetListProductByIdCategorie(TxtSearchKey.Text);
 
-                        listView.ItemsSource = ListMasterMenu.Select(b => new SearchKeyViewModel()
+                        listView.ItemsSource = Products.Select(b => new SearchKeyViewModel()
                         {
                             Text = b.NameEn,
                             Pin = "PinCloseIcon"
@@ -109,7 +109,7 @@ namespace GalsaNor.Page.Searchbar
                 var btn = (ImageButton)sender;
                 if (App.model.IdUser != "00000000-0000-0000-0000-000000000000")
                 {
-                    bool ret = btn.ClassId == "PinCloseIcon" ? true : false;
+                    bool ret = btn.ClassId == "PinCloseIcon";
                     await Services.BLL.SearchKeyChangePin(btn.CommandParameter.ToString(), ret);
                 }
 

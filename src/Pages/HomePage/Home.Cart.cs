@@ -78,24 +78,24 @@ namespace GalsaNor.Pages.HomePage
         {
             try
             {
-                var Cunt = this.BindingContext as HamePageMultiViewModel;
-                foreach (var item in Cunt.Step1)
+                var Mdl = this.BindingContext as HamePageMultiViewModel;
+                foreach (var item in Mdl.Step1)
                 {
                     item.TedadBag = 0;
                 }
-                foreach (var item in Cunt.Step2)
+                foreach (var item in Mdl.Step2)
                 {
                     item.TedadBag = 0;
                 }
-                foreach (var item in Cunt.Step3)
+                foreach (var item in Mdl.Step3)
                 {
                     item.TedadBag = 0;
                 }
-                foreach (var item in Cunt.Step4)
+                foreach (var item in Mdl.Step4)
                 {
                     item.TedadBag = 0;
                 }
-                foreach (var item in Cunt.Step5)
+                foreach (var item in Mdl.Step5)
                 {
                     item.TedadBag = 0;
                 }
@@ -103,30 +103,30 @@ namespace GalsaNor.Pages.HomePage
                 {
                     foreach (var item in Cart)
                     {
-                        foreach (var i in Cunt.Step1.Where(v => v.IdProduct == item.IdProduct).ToList())
+                        foreach (var i in Mdl.Step1.Where(v => v.IdProduct == item.IdProduct).ToList())
                         {
                             i.TedadBag = item.Tedad;
                         }
-                        foreach (var i in Cunt.Step2.Where(v => v.IdProduct == item.IdProduct).ToList())
+                        foreach (var i in Mdl.Step2.Where(v => v.IdProduct == item.IdProduct).ToList())
                         {
                             i.TedadBag = item.Tedad;
                         }
-                        foreach (var i in Cunt.Step3.Where(v => v.IdProduct == item.IdProduct).ToList())
+                        foreach (var i in Mdl.Step3.Where(v => v.IdProduct == item.IdProduct).ToList())
                         {
                             i.TedadBag = item.Tedad;
                         }
-                        foreach (var i in Cunt.Step4.Where(v => v.IdProduct == item.IdProduct).ToList())
+                        foreach (var i in Mdl.Step4.Where(v => v.IdProduct == item.IdProduct).ToList())
                         {
                             i.TedadBag = item.Tedad;
                         }
-                        foreach (var i in Cunt.Step5.Where(v => v.IdProduct == item.IdProduct).ToList())
+                        foreach (var i in Mdl.Step5.Where(v => v.IdProduct == item.IdProduct).ToList())
                         {
                             i.TedadBag = item.Tedad;
                         }
 
                     }
                 }
-                this.BindingContext = Cunt;
+                this.BindingContext = Mdl;
             }
             catch (Exception ex)
             {
@@ -139,30 +139,30 @@ namespace GalsaNor.Pages.HomePage
             try
             {
                 if (!App.model.Status) return;
-                var Cunt = this.BindingContext as HamePageMultiViewModel;
+                var Mdl = this.BindingContext as HamePageMultiViewModel;
                 var bt = (Button)sender;
                 decimal IdProduct = (decimal)bt.CommandParameter;
                 int Number = 0;
                 string NameEn = "";
                 if (bt.ClassId == "Step1")
                 {
-                    NameEn = Cunt.Step1.First(b => b.IdProduct == IdProduct).NameEn;
+                    NameEn = Mdl.Step1.First(b => b.IdProduct == IdProduct).NameEn;
                 }
                 if (bt.ClassId == "Step2")
                 {
-                    NameEn = Cunt.Step2.First(b => b.IdProduct == IdProduct).NameEn;
+                    NameEn = Mdl.Step2.First(b => b.IdProduct == IdProduct).NameEn;
                 }
                 if (bt.ClassId == "Step3")
                 {
-                    NameEn = Cunt.Step3.First(b => b.IdProduct == IdProduct).NameEn;
+                    NameEn = Mdl.Step3.First(b => b.IdProduct == IdProduct).NameEn;
                 }
                 if (bt.ClassId == "Step4")
                 {
-                    NameEn = Cunt.Step4.First(b => b.IdProduct == IdProduct).NameEn;
+                    NameEn = Mdl.Step4.First(b => b.IdProduct == IdProduct).NameEn;
                 }
                 if (bt.ClassId == "Step5")
                 {
-                    NameEn = Cunt.Step5.First(b => b.IdProduct == IdProduct).NameEn;
+                    NameEn = Mdl.Step5.First(b => b.IdProduct == IdProduct).NameEn;
                 }
                 var Res = await BLL.AddToCart(IdProduct, 1, 1);
                 if (!Res.Status)
@@ -186,30 +186,30 @@ namespace GalsaNor.Pages.HomePage
             try
             {
                 if (!App.model.Status) return;
-                var Cunt = this.BindingContext as HamePageMultiViewModel;
+                var Mdl = this.BindingContext as HamePageMultiViewModel;
                 var bt = (Button)sender;
                 decimal IdProduct = (decimal)bt.CommandParameter;
                 int Number = 0;
                 string NameEn = "";
                 if (bt.ClassId == "Step1")
                 {
-                    NameEn = Cunt.Step1.First(b => b.IdProduct == IdProduct).NameEn;
+                    NameEn = Mdl.Step1.First(b => b.IdProduct == IdProduct).NameEn;
                 }
                 if (bt.ClassId == "Step2")
                 {
-                    NameEn = Cunt.Step2.First(b => b.IdProduct == IdProduct).NameEn;
+                    NameEn = Mdl.Step2.First(b => b.IdProduct == IdProduct).NameEn;
                 }
                 if (bt.ClassId == "Step3")
                 {
-                    NameEn = Cunt.Step3.First(b => b.IdProduct == IdProduct).NameEn;
+                    NameEn = Mdl.Step3.First(b => b.IdProduct == IdProduct).NameEn;
                 }
                 if (bt.ClassId == "Step4")
                 {
-                    NameEn = Cunt.Step4.First(b => b.IdProduct == IdProduct).NameEn;
+                    NameEn = Mdl.Step4.First(b => b.IdProduct == IdProduct).NameEn;
                 }
                 if (bt.ClassId == "Step5")
                 {
-                    NameEn = Cunt.Step5.First(b => b.IdProduct == IdProduct).NameEn;
+                    NameEn = Mdl.Step5.First(b => b.IdProduct == IdProduct).NameEn;
                 }
 
                 if (Cart.Any(b => b.IdProduct == IdProduct))

@@ -19,8 +19,8 @@ namespace GalsaNor.ViewModel.System
                 ItemsSource = null;
             else
             {
-                var ListMasterMenu = await BLL.GetListProductByIdCategorie(newValue.ToLower());
-                ItemsSource = ListMasterMenu;
+                var Products = await BLL.GetListProductByIdCategorie(newValue.ToLower());
+                ItemsSource = Products;
             }
         }
 
