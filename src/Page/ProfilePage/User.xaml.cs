@@ -45,7 +45,7 @@ namespace GalsaNor.Page.ProfilePage
         #endregion
 
 
-        #region Tap GestureRecognizerس
+        #region Tap GestureRecognizer
         private void TapComment_Tapped(object sender, EventArgs e)
         {
         }
