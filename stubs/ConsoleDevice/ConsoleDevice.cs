@@ -74,7 +74,8 @@ namespace Xamarin.Forms
         }
 
         // HttpClient's own events: a request still on the network keeps the app busy; so does the answer to one made on
-        // the UI thread, until the UI thread has begun something after it (the continuation of the code that awaits it).
+        // the UI thread, until the UI thread has begun something after it (the continuation of the code that awaits it),
+        // unless the answer came on the UI thread itself, where that code goes on at once.
         sealed class Network : EventListener
         {
             readonly AsyncLocal<bool> madeOnUi = new AsyncLocal<bool>();
@@ -98,7 +99,7 @@ namespace Xamarin.Forms
                 }
                 else if (e.EventName == "RequestStop")
                 {
-                    if (madeOnUi.Value)
+                    if (madeOnUi.Value && Thread.CurrentThread != device.thread)
                         Interlocked.Increment(ref device.answers);
                     Interlocked.Decrement(ref device.requests);
                 }
@@ -162,7 +163,7 @@ namespace Xamarin.Forms
                 quiet = Idle ? quiet + 1 : 0;
                 if (quiet >= 3)
                 {
-                    if (!Invoke(LoadMore))
+                    if (!Invoke(LoadMore) && Idle) // the rows a render makes may start handlers of their own
                         return;
                     quiet = 0;
                 }
