@@ -39,6 +39,13 @@ namespace GalsaNor.Tests
             phone.Tab("سبد خرید");
             Assert.Matches(@"Catan\n🛒 1,850,000\n.*\n1\n", phone.Screen);
             Assert.DoesNotContain("Splendor", phone.Screen);
+
+            phone.Tab("دسته بندی");
+            phone.TapOver("item", "استراتژیک");
+            phone.Tap("add_circle", after: "Catan");
+            shop.Dispose();
+            phone.Tap("remove_circle", after: "Catan");
+            Assert.Matches(@"Catan\n.*\n.*\n2\n", phone.Screen);
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Net.NetworkInformation;
 using Xunit;
 
 namespace GalsaNor.Tests
@@ -23,6 +25,8 @@ namespace GalsaNor.Tests
             phone.LogIn();
             phone.Tab("صفحه نخست");
             Assert.Contains("tap: slide-autumn.jpg", phone.Screen);
+            var connections = IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections();
+            Assert.InRange(connections.Count(c => c.RemoteEndPoint.Port == Loopback.Port && c.State == TcpState.Established), 1, 2);
             Assert.DoesNotContain("slide-summer.jpg", phone.Screen);
             Assert.Matches("محصولات برجسته(.|\n)*Dobble(.|\n)*آخرین محصولات(.|\n)*Uno(.|\n)*محبوب ترین ها(.|\n)*Terraforming Mars", phone.Screen);
 
@@ -35,6 +39,13 @@ namespace GalsaNor.Tests
             phone.Tab("سبد خرید");
             Assert.DoesNotContain("Catan", phone.Screen);
             Assert.Contains("Azul", phone.Screen);
+
+            phone.Tab("صفحه نخست");
+            phone.Tap("add_circle", after: "Catan");
+            phone.Tap("add_circle", after: "Catan");
+            shop.Dispose();
+            phone.Tap("remove_circle", after: "Catan");
+            Assert.Matches(@"Catan\n🛒 1,850,000\n\[\d+\] button: \(add_circle\)\n2\n", phone.Screen);
         }
     
         [Fact]

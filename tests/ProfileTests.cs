@@ -149,6 +149,12 @@ namespace GalsaNor.Tests
             phone.Do("back");
             phone.Tap("مدیریت آدرس تحویل سفارش");
             Assert.DoesNotContain("switch: off", phone.Screen);
+
+            shop.Dispose();
+            phone.Do($"toggle {phone.Number("switch: on")}");
+            Assert.Contains("alert: توجه! / ", phone.Screen);
+            phone.Do("answer yes");
+            Assert.DoesNotContain("switch: off", phone.Screen);
         }
 
         [Fact]

@@ -15,6 +15,7 @@ namespace GalsaNor.Services
     public class BLL
     {
         private static readonly string Url = Environment.GetEnvironmentVariable("SHOP_API_URL") ?? "https://www.shop.example/Api/";
+        private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
         public static async Task<List<HomePageViewModel>> GetListProductHomePageSelect(int IdType = 0)
         {
             Guid IdCustomer = Guid.Parse(App.model.IdUser);
@@ -28,7 +29,6 @@ namespace GalsaNor.Services
                     IdCustomer = IdCustomer,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListProductHomePageSelect", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -53,7 +53,6 @@ namespace GalsaNor.Services
                     IdType = IdType,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListSlideShow", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -78,7 +77,6 @@ namespace GalsaNor.Services
                     Title = Title,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListProductByIdCategorie", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -104,7 +102,6 @@ namespace GalsaNor.Services
                     Password = Password,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "Login", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -133,7 +130,6 @@ namespace GalsaNor.Services
                     IdCustomer = IdCustomer,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListProductShopingCart", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -162,7 +158,6 @@ namespace GalsaNor.Services
                     IsPlus=IsPlus
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "AddToCart", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -189,7 +184,6 @@ namespace GalsaNor.Services
                     IdCustomer = IdCustomer,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "ShoppingCartDetailDeleteAll", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -217,7 +211,6 @@ namespace GalsaNor.Services
                     IdProduct = IdProduct
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "ShoppingCartDetailDeleteProduct", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -243,7 +236,6 @@ namespace GalsaNor.Services
                     Message = Message,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "SendContactUs", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -270,7 +262,6 @@ namespace GalsaNor.Services
                     Email = Email,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "SendForgotPassword", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -301,7 +292,6 @@ namespace GalsaNor.Services
                 };
 
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListProductForCategorie2", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -330,7 +320,6 @@ namespace GalsaNor.Services
                     IdCustomer=IdCustomer,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListProductForCategorie", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -351,7 +340,6 @@ namespace GalsaNor.Services
             try
             {
                 StringContent data = new StringContent("", Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListProductCategorie", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -379,7 +367,6 @@ namespace GalsaNor.Services
                     IsPin=IsPin,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "SearchKeyChangePin", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -406,7 +393,6 @@ namespace GalsaNor.Services
                     Text = Text
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "SearchKeyAdd", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -433,7 +419,6 @@ namespace GalsaNor.Services
                     Text = Text
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "SearchKeyDelete", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -459,7 +444,6 @@ namespace GalsaNor.Services
                     IdCustomer = IdCustomer,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListSearchKey", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -487,7 +471,6 @@ namespace GalsaNor.Services
                     NewPassword= NewPassword
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "UserChangePassword", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -513,7 +496,6 @@ namespace GalsaNor.Services
                     IdCustomer = IdCustomer,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "ProfileIndex", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -539,7 +521,6 @@ namespace GalsaNor.Services
                     IdCustomer = IdCustomer,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "RightMenuUserProfile", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -566,7 +547,6 @@ namespace GalsaNor.Services
                     IsActive = IsActive,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListCustomerAddres", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -593,7 +573,6 @@ namespace GalsaNor.Services
                     Id = Id,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "OnAdressMobile", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -620,7 +599,6 @@ namespace GalsaNor.Services
                     Id = Id,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "OffAdressMobile", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -644,7 +622,6 @@ namespace GalsaNor.Services
                 {
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListProvince", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -669,7 +646,6 @@ namespace GalsaNor.Services
                     IdProvince= IdProvince,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListCity", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -702,7 +678,6 @@ namespace GalsaNor.Services
                     PostalCode = PostalCode,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "AdresSaveMobile", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -727,7 +702,6 @@ namespace GalsaNor.Services
                     Id = Id,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetOrderForBankPayment", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -753,7 +727,6 @@ namespace GalsaNor.Services
                     IdCustomer= IdCustomer
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListOrderForUser", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -779,7 +752,6 @@ namespace GalsaNor.Services
                     IdCustomer = IdCustomer
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "DiscountCoupon", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -816,7 +788,6 @@ namespace GalsaNor.Services
                     IdCustomer = IdCustomer
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListProductFavorite", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -842,7 +813,6 @@ namespace GalsaNor.Services
                     IdCustomer = IdCustomer
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListProductNotify", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -869,7 +839,6 @@ namespace GalsaNor.Services
                     IdCustomer = IdCustomer
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "DeleteFavorite", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -896,7 +865,6 @@ namespace GalsaNor.Services
                     IdCustomer = IdCustomer
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "DeleteProductNotify", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -922,7 +890,6 @@ namespace GalsaNor.Services
                     IdCustomer = IdCustomer
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListProductComment", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -953,7 +920,6 @@ namespace GalsaNor.Services
                     IdCustomer = IdCustomer
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "DeleteProductComment", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -980,7 +946,6 @@ namespace GalsaNor.Services
                     IdCustomer = IdCustomer
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListTicketCustomer", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -1004,7 +969,6 @@ namespace GalsaNor.Services
                 {
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "GetListTicketCategorie", data);
                 if (response.IsSuccessStatusCode)
                 {
@@ -1033,7 +997,6 @@ namespace GalsaNor.Services
                     IdCustomer= IdCustomer,
                 };
                 StringContent data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
-                var client = new HttpClient { Timeout = TimeSpan.FromMinutes(90) };
                 var response = await client.PostAsync(Url + "TicketSave", data);
                 if (response.IsSuccessStatusCode)
                 {

@@ -94,8 +94,7 @@ namespace GalsaNor.Page.CategorieList
                 }
                 else
                 {
-                    pro.TedadDarBag -= 1;
-                    var Res = await BLL.AddToCart(pro.IdProduct, pro.TedadDarBag, 0);
+                    var Res = await BLL.AddToCart(pro.IdProduct, pro.TedadDarBag - 1, 0);
                     if (!Res.Status)
                     {
                         DependencyService.Get<Toast>().Show(pro.NameEn + "\n" + Res.Body);

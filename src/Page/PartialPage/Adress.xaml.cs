@@ -89,12 +89,16 @@ namespace GalsaNor.Page.PartialPage
                     {
                         MessagePage Ret = await BLL.OnAdressMobile(decimal.Parse(es.ClassId));
 
+                        if (!Ret.Status)
+                            es.IsToggled = RowData.IsActive;
                         RowData.IsActive = es.IsToggled;
                         await DisplayAlert(Ret.Title, Ret.Body, "تایید");
                     }
                     else
                     {
                         MessagePage Ret = await BLL.OffAdressMobile(decimal.Parse(es.ClassId));
+                        if (!Ret.Status)
+                            es.IsToggled = RowData.IsActive;
                         RowData.IsActive = es.IsToggled;
                         await DisplayAlert(Ret.Title, Ret.Body, "تایید");
                     }
@@ -102,6 +106,11 @@ namespace GalsaNor.Page.PartialPage
             }
             catch (Exception ex)
             {
+                Switch es = (Switch)sender;
+                es.Toggled -= Switch_Toggled;
+                es.IsToggled = !e.Value;
+                es.Toggled += Switch_Toggled;
+                await DisplayAlert("توجه!", ex.Message, "تایید");
             }
            
         }

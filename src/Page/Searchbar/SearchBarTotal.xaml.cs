@@ -35,12 +35,15 @@ namespace GalsaNor.Page.Searchbar
 
         private async System.Threading.Tasks.Task RefreshGrid()
         {
+            string Key = TxtSearchKey.Text;
             try
             {
                 listView.ItemsSource = null;
                 if (System.String.IsNullOrWhiteSpace(TxtSearchKey.Text))
                 {
-                    listView.ItemsSource = Mdl = await Services.BLL.GetListSearchKey();
+                    Mdl = await Services.BLL.GetListSearchKey();
+                    if (Key == TxtSearchKey.Text)
+                        listView.ItemsSource = Mdl;
                 }
                 else
                 {
@@ -53,6 +56,8 @@ namespace GalsaNor.Page.Searchbar
                     {
 
                         var Products = await Services.BLL.GetListProductByIdCategorie(TxtSearchKey.Text);
+                        if (Key != TxtSearchKey.Text)
+                            return;
 
                         listView.ItemsSource = Products.Select(b => new SearchKeyViewModel()
                         {
@@ -66,7 +71,11 @@ namespace GalsaNor.Page.Searchbar
 
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                listView.ItemsSource = Mdl;
+                DependencyService.Get<Plugin.Toast>().Show(ex.Message);
+            }
         }
 
 
@@ -136,7 +145,7 @@ namespace GalsaNor.Page.Searchbar
                 else
                 {
                     var Lst = listView.ItemsSource as System.Collections.Generic.List<SearchKeyViewModel>;
-                    Lst.Remove(Lst.First(b => b.Text == btn.CommandParameter.ToString()));
+                    Lst.Remove(Lst.FirstOrDefault(b => b.Text == btn.CommandParameter.ToString()));
                 }
                 await RefreshGrid();
 

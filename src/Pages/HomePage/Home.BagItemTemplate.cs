@@ -27,7 +27,7 @@ namespace GalsaNor.Pages.HomePage
                     HeightRequest = 150
                 };
                 image.SetBinding(CachedImage.SourceProperty, "ImageName");
-                image.SetBinding(CachedImage.LoadingPlaceholderProperty, "NameFa");
+                image.LoadingPlaceholder = "GalsaNorLogo";
 
                 var separator = new BoxView
                 {

@@ -30,7 +30,7 @@ namespace GalsaNor.Pages.HomePage
                     HeightRequest = 150.0
                 };
                 image.SetBinding(CachedImage.SourceProperty, new Binding("ImageName"));
-                image.SetBinding(CachedImage.LoadingPlaceholderProperty, new Binding("NameFa"));
+                image.LoadingPlaceholder = "GalsaNorLogo";
                 content.Children.Add(image);
 
                 var separator = new BoxView

@@ -7,6 +7,7 @@ using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.Xaml;
 using FFImageLoading.Forms;
 using GalsaNor.Config;
+using GalsaNor.Plugin;
 using GalsaNor.RestAPI;
 using GalsaNor.ViewModel;
 using GalsaNor.ViewModel.System;
@@ -33,7 +34,7 @@ namespace GalsaNor.Pages.HomePage
                     HeightRequest = 150
                 };
                 image.SetBinding(CachedImage.SourceProperty, "ImageName");
-                image.SetBinding(CachedImage.LoadingPlaceholderProperty, "NameFa");
+                image.LoadingPlaceholder = "GalsaNorLogo";
 
                 var line = new BoxView
                 {
@@ -172,7 +173,7 @@ namespace GalsaNor.Pages.HomePage
             }
             catch (Exception ex)
             {
-
+                DependencyService.Get<Toast>().Show(ex.ToString());
             }
         }
         private async void Minus_Clicked(object sender, EventArgs e)
@@ -207,6 +208,7 @@ namespace GalsaNor.Pages.HomePage
             }
             catch (Exception ex)
             {
+                DependencyService.Get<Toast>().Show(ex.ToString());
             }
         }
     }

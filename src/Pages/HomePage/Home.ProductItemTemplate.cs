@@ -25,7 +25,7 @@ namespace GalsaNor.Pages.HomePage
                     HeightRequest = 150d
                 };
                 image.SetBinding(CachedImage.SourceProperty, new Binding("ImageName"));
-                image.SetBinding(CachedImage.LoadingPlaceholderProperty, new Binding("NameFa"));
+                image.LoadingPlaceholder = "GalsaNorLogo";
 
                 var separator = new BoxView
                 {

@@ -53,7 +53,7 @@ namespace GalsaNor.Pages.HomePage
                     HeightRequest = 150
                 };
                 image.SetBinding(CachedImage.SourceProperty, "ImageName");
-                image.SetBinding(CachedImage.LoadingPlaceholderProperty, "NameFa");
+                image.LoadingPlaceholder = "GalsaNorLogo";
                 content.Children.Add(image);
 
                 var divider = new BoxView

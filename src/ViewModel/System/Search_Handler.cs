@@ -20,7 +20,8 @@ namespace GalsaNor.ViewModel.System
             else
             {
                 var Products = await BLL.GetListProductByIdCategorie(newValue.ToLower());
-                ItemsSource = Products;
+                if (Query == newValue)
+                    ItemsSource = Products;
             }
         }
 
