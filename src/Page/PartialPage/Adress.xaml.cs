@@ -90,7 +90,7 @@ namespace GalsaNor.Page.PartialPage
                         MessagePage Ret = await BLL.OnAdressMobile(decimal.Parse(es.ClassId));
 
                         if (!Ret.Status)
-                            es.IsToggled = RowData.IsActive;
+                            PutBack(es, RowData.IsActive);
                         RowData.IsActive = es.IsToggled;
                         await DisplayAlert(Ret.Title, Ret.Body, "تایید");
                     }
@@ -98,7 +98,7 @@ namespace GalsaNor.Page.PartialPage
                     {
                         MessagePage Ret = await BLL.OffAdressMobile(decimal.Parse(es.ClassId));
                         if (!Ret.Status)
-                            es.IsToggled = RowData.IsActive;
+                            PutBack(es, RowData.IsActive);
                         RowData.IsActive = es.IsToggled;
                         await DisplayAlert(Ret.Title, Ret.Body, "تایید");
                     }
@@ -106,13 +106,18 @@ namespace GalsaNor.Page.PartialPage
             }
             catch (Exception ex)
             {
-                Switch es = (Switch)sender;
-                es.Toggled -= Switch_Toggled;
-                es.IsToggled = !e.Value;
-                es.Toggled += Switch_Toggled;
+                PutBack((Switch)sender, !e.Value);
                 await DisplayAlert("توجه!", ex.Message, "تایید");
             }
            
+        }
+
+        // Shows the state the server holds, without asking the server again.
+        private void PutBack(Switch es, bool IsToggled)
+        {
+            es.Toggled -= Switch_Toggled;
+            es.IsToggled = IsToggled;
+            es.Toggled += Switch_Toggled;
         }
     }
 }
